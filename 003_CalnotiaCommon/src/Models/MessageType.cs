@@ -1,0 +1,13 @@
+namespace Calnotia.Common.Models
+{
+    /// <summary>
+    /// Severity levels for messages, from least to most serious.
+    /// </summary>
+    public enum MessageType
+    {
+        Success,
+        Info,
+        Warning,
+        Danger
+    }
+}
