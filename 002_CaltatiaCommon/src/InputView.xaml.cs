@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using Caltatia.Common.Models;
 using Caltatia.Common.Views.Templates;
+using Theme = Caltatia.Common.Views.Templates.Theme;
 using Caltatia.Common.Views.Xaml;
 using Calnotia.Common.Converters;
 using Calnotia.Common.Extensions;

@@ -5,6 +5,7 @@ using Calnotia.Common.Interface;
 using Calnotia.Common.Views;
 using Caltatia.Common.Views.Xaml;
 using Caltatia.Common.Views.Templates;
+using Theme = Caltatia.Common.Views.Templates.Theme;
 using Plugin.Share;
 using Plugin.GoogleAnalytics;
 using Calnotia.Common.Models;
@@ -36,7 +37,7 @@ namespace Caltatia.Common
                 var c = new ContactView();
                 // Type and menu state are set before PushModalAsync so the view is configured when
                 // it first shows.
-                c.SetType(ContactType.Messagerie);
+                c.SetType(ContactType.Contact);
                 c.CloseMenu();
                 // The push is not awaited; the command returns straight away.
                 this.Navigation.PushModalAsync(c);

@@ -99,7 +99,7 @@ namespace Caltatia.Common.ViewModels
                     Type = _type,
                     Platform = Device.OS.ToString(),
                     Email = Email,
-                    Origin = ContactOrigin.Mobile,
+                    Origin = ContactOrigin.MesRevenusKine,
                     Version = DependencyService.Get<IDeviceApi>().Version
                 };
 

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Calnotia.Common.ViewModels;
 using Calnotia.Common.Views;
 using Caltatia.Common.Models;
 using Calnotia.Common.Helpers;

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Calnotia.Common.Extensions
+{
+    public class CustomButton : Button
+    {
+    }
+}
