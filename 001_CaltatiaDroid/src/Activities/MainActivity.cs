@@ -26,11 +26,13 @@ namespace Caltatia.Droid.Activities
             // start-up steps are reported too.
             AndroidEnvironment.UnhandledExceptionRaiser += HandleAndroidException;
             base.OnCreate(bundle);
+            AppConfig.CurrentActivity = this;
+            // Forms is initialised first, so the idiom that picks the tracking id is known.
+            Xamarin.Forms.Forms.Init(this, bundle);
             // Analytics is configured here before the shared App is loaded, so screens tracked on
             // start already have a tracking id and version.
             InitializeDependencyFactory();
             FacebookSdk.SdkInitialize(this);
-            Xamarin.Forms.Forms.Init(this, bundle);
             LoadApplication(new App());
             // The update check runs off the UI thread, so the dialog must be shown through
             // RunOnUiThread.

@@ -6,6 +6,8 @@ using Calnotia.Common.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(AwesomeButton), typeof(Caltatia.Droid.CustomRenderers.AwesomeButtonRenderer))]
+
 namespace Caltatia.Droid.CustomRenderers
 {
     public class AwesomeButtonRenderer : ButtonRenderer

@@ -5,6 +5,8 @@ using Calnotia.Common.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(AwesomeLabel), typeof(Caltatia.Droid.CustomRenderers.AwesomeLabelRenderer))]
+
 namespace Caltatia.Droid.CustomRenderers
 {
     public class AwesomeLabelRenderer : LabelRenderer
