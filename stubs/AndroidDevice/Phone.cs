@@ -45,6 +45,7 @@ namespace AndroidDevice
 
         private readonly List<FormsDialog> _dialogs = new List<FormsDialog>();
         private List<Item> _items = new List<Item>();
+        private List<Page> _appeared = new List<Page>();
 
         public static int Main(string[] args)
         {
@@ -154,10 +155,20 @@ namespace AndroidDevice
                     ((AndroidTicker)Ticker.Default).Advance();
                     busy = true;
                 }
+                var pages = Pages().SelectMany(Chain).ToList();
+                foreach (var page in _appeared.Except(pages))
+                {
+                    page.SendDisappearing();
+                }
                 foreach (var page in Pages())
                 {
                     Platform.Layout(page);
                 }
+                foreach (var page in pages.Except(_appeared))
+                {
+                    page.SendAppearing();
+                }
+                _appeared = pages;
                 if (busy)
                 {
                     quietSince = clock.ElapsedMilliseconds;
@@ -179,6 +190,17 @@ namespace AndroidDevice
         {
             var root = CurrentRoot();
             return root == null ? Enumerable.Empty<Page>() : root.Navigation.ModalStack.Prepend(root);
+        }
+
+        /// <summary>
+        /// A page and those it shows: the menu and detail of a menu page, the current page of a
+        /// navigation page.
+        /// </summary>
+        private static IEnumerable<Page> Chain(Page page)
+        {
+            var children = page is MasterDetailPage menu ? new[] { menu.Master, menu.Detail }
+                : page is NavigationPage navigation ? new[] { navigation.CurrentPage } : new Page[0];
+            return children.Where(c => c != null).SelectMany(Chain).Prepend(page);
         }
 
         /// <summary>
