@@ -319,12 +319,15 @@ namespace AndroidDevice
                         item.IsTappable = true;
                         break;
                     case Entry entry:
-                        item.Text = entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text ?? $"({entry.Placeholder})";
+                        item.Text = entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text ?? (entry.Placeholder == null ? "" : $"({entry.Placeholder})");
                         item.IsInput = true;
                         break;
                     case Editor editor:
                         item.Text = "{" + editor.Text + "}";
                         item.IsInput = true;
+                        break;
+                    case Image _:
+                        item.Text = "(image)";
                         break;
                     case Picker picker:
                         item.Text = $"<{picker.Title}: {picker.SelectedItem}>";
