@@ -311,7 +311,7 @@ namespace AndroidDevice
                             link.Text = string.Join(" ", link.Texts);
                             return;
                         }
-                        item.Text = text;
+                        item.Text = string.IsNullOrEmpty(text) ? null : text;
                         break;
                     case Button button:
                         item.Text = string.IsNullOrEmpty(button.Text) ? null : $"[ {(icon ? Icon(button.Text) : button.Text)} ]";

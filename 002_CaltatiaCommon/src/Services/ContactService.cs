@@ -17,7 +17,7 @@ namespace Caltatia.Common.Services
     /// </summary>
     public class ContactService
     {
-        const string BaseUrl = "https://www.contact-service.example/";
+        static readonly string BaseUrl = Environment.GetEnvironmentVariable("CONTACT_SERVICE_URL") ?? "https://www.contact-service.example/";
         /// <summary>
         /// Twenty-second request timeout. On expiry HttpClient raises TaskCanceledException, which
         /// is handled below.
