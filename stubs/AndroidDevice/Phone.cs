@@ -94,8 +94,11 @@ namespace AndroidDevice
                     Buttons = args.Buttons.Concat(new[] { args.Destruction, args.Cancel }).Where(b => b != null).ToList(),
                     Choose = args.SetResult
                 }));
-            var type = System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
+            // the program's own activity first, then those of the app assemblies it was built with
+            var type = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(System.IO.Path.PathSeparator)
+                .Where(file => file.StartsWith(AppContext.BaseDirectory))
                 .Select(file => Assembly.Load(System.IO.Path.GetFileNameWithoutExtension(file)))
+                .OrderBy(a => a != Assembly.GetEntryAssembly())
                 .SelectMany(a => a.GetExportedTypes())
                 .First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             var activity = (Activity)Activator.CreateInstance(type);

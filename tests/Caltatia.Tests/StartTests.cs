@@ -12,6 +12,7 @@ namespace Caltatia.Tests
     /// <summary>
     /// The app started from MainActivity on the device stand-in.
     /// </summary>
+    [Collection("Forms")]
     public class StartTests
     {
         private readonly DeviceRun _device = new DeviceRun();

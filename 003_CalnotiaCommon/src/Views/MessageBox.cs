@@ -48,7 +48,7 @@ namespace Calnotia.Common.Views
         /// <summary>
         /// Overwrites any notice not yet shown; only the latest one survives.
         /// </summary>
-        private static void SetMessage(string message, MessageType type)
+        public static void SetMessage(string message, MessageType type)
         {
             Message = message;
             MessageType = type;

@@ -72,9 +72,8 @@ namespace Calnotia.Common.Views.Pages
         {
             if (_actionButton != null)
             {
-                // Only a button added bare is a direct child; one inside a padding wrapper is not
-                // found by this Remove.
-                _header.Children.Remove(_actionButton);
+                // A button added with a margin is a child of its padding wrapper, which goes too.
+                _header.Children.Remove(_actionButton.Parent as WrapperWithPadding ?? (View)_actionButton);
             }
         }
 
