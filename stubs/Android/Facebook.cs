@@ -5,11 +5,8 @@ namespace Xamarin.Facebook
 {
     public static class FacebookSdk
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void SdkInitialize(Android.Content.Context context)
         {
-            IsInitialized = true;
             Console.WriteLine("[facebook] sdk initialized for " + context.PackageName);
         }
     }
