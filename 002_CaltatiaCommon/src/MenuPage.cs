@@ -58,15 +58,15 @@ namespace Caltatia.Common
                     result = await DisplayActionSheet("Partager sur", "Annuler", null, "Facebook", "Autre réseau");
                 
 
-                    // Cancel, "Autre réseau" or a dismissed sheet all fall through to the generic
-                    // link share.
+                    // "Autre réseau" goes to the generic link share; cancel or a dismissed sheet
+                    // shares nothing.
                     if (result == "Facebook")
                     {
                         // Needs an IDeviceApi registered with DependencyService on the platform;
                         // Get returns null otherwise and this call throws.
                         DependencyService.Get<IDeviceApi>().ShareOnFacebook("http://app-share.example");
                     }
-                    else { await CrossShare.Current.ShareLink("http://app-share.example"); }
+                    else if (result == "Autre réseau") { await CrossShare.Current.ShareLink("http://app-share.example"); }
                 }
 
                 else { await CrossShare.Current.ShareLink("http://app-share.example"); }

@@ -42,8 +42,8 @@ namespace Caltatia.Tests
         [InlineData(30000, 645)]
         // 899.646 + (0.0215 + 0.031 x 5706 / 53256) x 5706
         [InlineData(47550, 1041.27707)]
-        // 899.646 + (0.0215 + 0.031 x 18156 / 53256) x 18156 + 0.0525 x 6744
-        [InlineData(60000, 1835.94167)]
+        // middle band capped at 53256: 899.646 + (0.0215 + 0.031 x 11412 / 53256) x 11412 + 0.0525 x 6744
+        [InlineData(60000, 1574.87229)]
         public void Urssaf_AllocationBands(double revenue, double allocation)
         {
             var urssaf = UrssafBll.Compute(Revenue(revenue), new CarpimkoModel(0, 0, 0, 0));

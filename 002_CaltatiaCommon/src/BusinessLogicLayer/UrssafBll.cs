@@ -60,7 +60,7 @@ namespace Caltatia.Common.BusinessLogicLayer
             double allocation3 = 0;
             if (grossRevenueNonSalaried > _rate.AllocationCeil1)
             {
-                var grossRevenueNonSalariedCapped = grossRevenueNonSalaried - _rate.AllocationCeil1;
+                var grossRevenueNonSalariedCapped = Math.Min(grossRevenueNonSalaried, _rate.AllocationCeil2) - _rate.AllocationCeil1;
                 var allocationDelta = _rate.AllocationRate2 - _rate.AllocationRate1;
                 // In the middle band the rate rises with revenue, scaled by AllocationCeil2. For
                 // revenue of 47550, the excess is 5706 and the extra rate is 0.031 × 5706 / 53256,
@@ -68,8 +68,7 @@ namespace Caltatia.Common.BusinessLogicLayer
                 var allocationRate = allocationDelta * grossRevenueNonSalariedCapped / _rate.AllocationCeil2;
                 allocation2 = (allocationRate + _rate.AllocationRate1) * grossRevenueNonSalariedCapped;
             }
-            // This band is evaluated separately from the middle one, so above AllocationCeil2 both
-            // add in.
+            // The middle band stops at AllocationCeil2; above it only the high rate applies.
             if (grossRevenueNonSalaried > _rate.AllocationCeil2)
             {
                 var grossRevenueNonSalariedCapped = grossRevenueNonSalaried - _rate.AllocationCeil2;

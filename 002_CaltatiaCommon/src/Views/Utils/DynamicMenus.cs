@@ -319,7 +319,8 @@ namespace Caltatia.Common.Views.Utils
                         }
                     }
                         // False once the page has disappeared, which stops the timer
-                        // mid-animation.
+                        // mid-animation and, with okMove cleared, lets the next click start again.
+                        okMove = isCurrentPage;
                         return isCurrentPage;
                     }
                     else
