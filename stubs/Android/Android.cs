@@ -423,7 +423,19 @@ namespace Android.App
             OnCreate(null);
         }
 
+        /// <summary>
+        /// How the system ends an activity, as before it recreates it on a rotation.
+        /// </summary>
+        public void Destroy()
+        {
+            OnDestroy();
+        }
+
         protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnDestroy()
         {
         }
 

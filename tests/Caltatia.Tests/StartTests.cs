@@ -28,6 +28,20 @@ namespace Caltatia.Tests
         }
 
         [Fact]
+        public void RecreatedActivity_ReportsEachCrashOnce()
+        {
+            Android.Net.ConnectivityManager.IsOnline = false;
+            Android.OS.Looper.Prepare();
+            var first = new Caltatia.Droid.Activities.MainActivity();
+            first.Start(null);
+            first.Destroy();
+            new Caltatia.Droid.Activities.MainActivity().Start(null);
+
+            Assert.True(Android.Runtime.AndroidEnvironment.Raise(new System.InvalidOperationException("rotated")));
+            Assert.Single(Plugin.GoogleAnalytics.GoogleAnalytics.Current.Tracker.Hits, hit => hit.Contains("rotated"));
+        }
+
+        [Fact]
         public void Continuer_OpensCalculatorInsideMenuPage()
         {
             var output = _device.Run("tap Continuer; menu");

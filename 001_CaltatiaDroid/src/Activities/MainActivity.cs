@@ -38,11 +38,15 @@ namespace Caltatia.Droid.Activities
             // RunOnUiThread.
             Task.Factory.StartNew(CheckUpdate);
         }
+        protected override void OnDestroy()
+        {
+            // The handler is static: a recreated activity attaches its own, so this one's goes.
+            AndroidEnvironment.UnhandledExceptionRaiser -= HandleAndroidException;
+            base.OnDestroy();
+        }
         protected override void OnApplyThemeResource(Resources.Theme theme, int resid, bool first)
         {
-            // The resource id passed in is ignored and a fixed theme id is always applied in its
-            // place.
-            base.OnApplyThemeResource(theme, 2131362184, first);
+            base.OnApplyThemeResource(theme, resid, first);
         }
         private void HandleAndroidException(object sender, RaiseThrowableEventArgs e)
         {
