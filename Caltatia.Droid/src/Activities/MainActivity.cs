@@ -54,24 +54,22 @@ namespace Caltatia.Droid.Activities
             // carries on in whatever state the failure left.
             e.Handled = true;
 
-            var info = PackageManager.GetPackageInfo(PackageName, 0);
-            var versionCode = info.VersionName;
             GoogleAnalytics.Current.Tracker.SendException(e.Exception, true);
         }
 
         private void InitializeDependencyFactory()
         {
             var info = PackageManager.GetPackageInfo(PackageName, 0);
-            var versionCode = info.VersionName;
+            var versionName = info.VersionName;
             var context = ApplicationContext;
-            AndroidDeviceApi.SetAppId(context.PackageName, PackageManager, versionCode);
+            AndroidDeviceApi.SetAppId(context.PackageName, PackageManager, versionName);
             // Phones and other idioms report to separate analytics properties.
             GoogleAnalytics.Current.Config.TrackingId = Xamarin.Forms.Device.Idiom == Xamarin.Forms.TargetIdiom.Phone
                 ? "UA-00000000-2"
                 : "UA-00000000-5";
             GoogleAnalytics.Current.Config.AppId = "AppID";
             GoogleAnalytics.Current.Config.AppName = "Mes Revenus Kiné";
-            GoogleAnalytics.Current.Config.AppVersion = versionCode;
+            GoogleAnalytics.Current.Config.AppVersion = versionName;
             GoogleAnalytics.Current.InitTracker();
         }
         private async void CheckUpdate()
@@ -81,12 +79,11 @@ namespace Caltatia.Droid.Activities
             // Without an active connection the check is skipped entirely, with no retry later.
             if ((activeConnection != null) && activeConnection.IsConnected)
             {
-                var shouldUpdate = await VersionHelper.ShouldUpdate((ApplicationContext));
+                var shouldUpdate = await VersionHelper.ShouldUpdate(ApplicationContext);
 
-                var shouldUpdateBoolean = shouldUpdate;
                 var googlePlayUrl = "https://play.google.com/store/apps/details?id=" + ApplicationContext.PackageName;
 
-                if (shouldUpdateBoolean)
+                if (shouldUpdate)
                 {
                     // The dialog is built on AppConfig.CurrentActivity rather than this activity,
                     // so it must be set to a live activity by the time the check finishes.

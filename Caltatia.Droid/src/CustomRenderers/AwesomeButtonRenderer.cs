@@ -18,7 +18,7 @@ namespace Caltatia.Droid.CustomRenderers
             var button = Control;
             // Element is expected to be an AwesomeButton; for a plain Button this cast gives null
             // and reading Padding throws.
-            var element = Element as Calnotia.Common.Extensions.AwesomeButton;
+            var element = Element as AwesomeButton;
             var typeface = Typeface.CreateFromAsset(Forms.Context.Assets, "fontawesome-webfont.ttf");
             button.SetBackgroundColor(Android.Graphics.Color.Transparent);
             button.Typeface = typeface;
