@@ -14,8 +14,7 @@ namespace Calnotia.Common.Renderers
         {
             var text = value as string;
 
-            var isVisible = (!string.IsNullOrEmpty(text));
-            return isVisible;
+            return !string.IsNullOrEmpty(text);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

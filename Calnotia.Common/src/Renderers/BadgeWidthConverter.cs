@@ -25,10 +25,7 @@ namespace Calnotia.Common.Renderers
             // Example: base 20, "123" gives 20 * (1 + 0.33 * 2) = 33.2.
             if (text != null && text.Length > 1)
             {
-                var dynamicWidth =
-                    baseWidth * (1 + (widthRatio * (text.Length - 1)));
-
-                return dynamicWidth;
+                return baseWidth * (1 + (widthRatio * (text.Length - 1)));
             }
 
             return baseWidth;

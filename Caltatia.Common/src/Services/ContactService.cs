@@ -5,9 +5,7 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Calnotia.Common.Interface;
 using Calnotia.Common.Models;
-using Xamarin.Forms;
 
 namespace Caltatia.Common.Services
 {
@@ -67,7 +65,6 @@ namespace Caltatia.Common.Services
             }
             catch (Exception)
             {
-                var version = DependencyService.Get<IDeviceApi>().Version;
                 HttpStatusCode = HttpStatusCode.NotFound;
                 IsSuccess = false;
             }

@@ -14,11 +14,10 @@ namespace Caltatia.Common.Views
     {
         public ResultPage(InputModel model)
         {
-            ResultViewModel vm = new ResultViewModel(model);
             // The binding context must be set to the view model before the grids read it, since
             // every bound label uses a ResultViewModel path such as Input.GrossRevenue or
             // Stats.TaxRatePerSession.
-            BindingContext = vm;
+            BindingContext = new ResultViewModel(model);
 
             Title = "Résultats";
 

@@ -13,10 +13,9 @@ namespace Caltatia.Common.Views.Xaml
 	{
 		public ResultView(InputModel model)
 		{
-			ResultViewModel viewModel;
 			// BindingContext is set before InitializeComponent so the XAML and the labels added in
 			// InitializeGrids resolve against this view model from the start.
-			BindingContext = viewModel = new ResultViewModel(model);
+			BindingContext = new ResultViewModel(model);
 			InitializeComponent();
 			// Must run after InitializeComponent: the named grids (CarpimkoGrid, SummaryGrid,
 			// UrssafGrid, ParamGrid) exist only once the XAML has loaded.
