@@ -34,13 +34,13 @@ namespace Caltatia.Common
             stack.Children.Add(new MenuLink("Contact",'\uF003', new Command((o)=> {
                 // Event is sent before the page opens, so a failed push is still counted.
                 GoogleAnalytics.Current.Tracker.SendEvent("Contact","Contact","");
-                var c = new ContactView();
+                var contactView = new ContactView();
                 // Type and menu state are set before PushModalAsync so the view is configured when
                 // it first shows.
-                c.SetType(ContactType.Contact);
-                c.CloseMenu();
+                contactView.SetType(ContactType.Contact);
+                contactView.CloseMenu();
                 // The push is not awaited; the command returns straight away.
-                this.Navigation.PushModalAsync(c);
+                this.Navigation.PushModalAsync(contactView);
             })));
 
 
@@ -82,8 +82,8 @@ namespace Caltatia.Common
             Title = "Menu";
            
             BackgroundColor = Theme.MenuBackgroundColor;
-            // The cast picks an icon per platform: iOS name, Android drawable, Windows asset path.
-            Icon = (FileImageSource)Device.OnPlatform("Menu", "ic_fa_bars.png", "Assets/menu.png");
+            // One icon per platform: iOS name, Android drawable, Windows asset path.
+            Icon = Device.OnPlatform("Menu", "ic_fa_bars.png", "Assets/menu.png");
         }
     }
 

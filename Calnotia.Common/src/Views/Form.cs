@@ -64,8 +64,7 @@ namespace Calnotia.Common.Views
         public void AddEntry<T>(int top, Expression<Func<T, object>> sourceProperty, string placeholder,
            Keyboard keyboard = null)
         {
-            // Always a CustomEntry, even though the name says password; IsPassword is not set.
-            var passwordEntry = new CustomEntry
+            var entry = new CustomEntry
             {
                 HideBorders = true,
                 DisableAutoCorrect = true,
@@ -74,10 +73,10 @@ namespace Calnotia.Common.Views
             };
             if (keyboard != null)
             {
-                passwordEntry.Keyboard = keyboard;
+                entry.Keyboard = keyboard;
             }
-            passwordEntry.SetBinding(Entry.TextProperty, sourceProperty);
-            _grid.Children.Add(passwordEntry, 1, top);
+            entry.SetBinding(Entry.TextProperty, sourceProperty);
+            _grid.Children.Add(entry, 1, top);
         }
 
         public void AddLabel(int top, string text)

@@ -35,23 +35,23 @@ namespace Caltatia.Common.BusinessLogicLayer
             // Below the first complementary ceiling only the fixed fee and base points apply.
             if (input.GrossRevenueNonSalaried > _rate.ComplementaryRegimeCeil1)
             {
-                var ceil = _rate.ComplementaryRegimeCeil2 - _rate.ComplementaryRegimeCeil1;
+                var bandWidth = _rate.ComplementaryRegimeCeil2 - _rate.ComplementaryRegimeCeil1;
                 // Only revenue between the two ceilings counts. Revenue of 30000 gives 4754, times
                 // 0.03, which is about 142.6.
-                var grossRevenueNonSalariedCapped = Math.Min(input.GrossRevenueNonSalaried - _rate.ComplementaryRegimeCeil1, ceil);
+                var grossRevenueNonSalariedCapped = Math.Min(input.GrossRevenueNonSalaried - _rate.ComplementaryRegimeCeil1, bandWidth);
                 complementaryRegimeVariableFee = grossRevenueNonSalariedCapped * _rate.ComplementaryRegimeRate;
-                complementaryPensionIndex = grossRevenueNonSalariedCapped / ceil * _rate.ComplementaryMaxPensionIndex;
+                complementaryPensionIndex = grossRevenueNonSalariedCapped / bandWidth * _rate.ComplementaryMaxPensionIndex;
             }
             var complementaryRegimeFee = _rate.ComplementaryRegimeFee + complementaryRegimeVariableFee;
             var complementaryRegimePensionIndex = _rate.ComplementaryBasePensionIndex + complementaryPensionIndex;
 
             // Compute sophy
-            var asv1 = Math.Min(input.GrossProfit, _rate.SocialSecurityCeil * 5);
+            var asvBase = Math.Min(input.GrossProfit, _rate.SocialSecurityCeil * 5);
             // Only 40% of the capped profit is charged at AsvRate. This is based on GrossProfit,
             // not on non-salaried revenue.
-            var asv2 = _rate.AsvRate * asv1 * 0.4;
-            var asvRegimeFee = asv2 + _rate.AsvFee;
-            var conventionnedPhysicianRegimePensionIndex = _rate.AsvBasePensionIndex + _rate.AsvMaxPensionIndex * asv1 / (_rate.SocialSecurityCeil * 5);
+            var asvVariableFee = _rate.AsvRate * asvBase * 0.4;
+            var asvRegimeFee = asvVariableFee + _rate.AsvFee;
+            var conventionnedPhysicianRegimePensionIndex = _rate.AsvBasePensionIndex + _rate.AsvMaxPensionIndex * asvBase / (_rate.SocialSecurityCeil * 5);
 
             // Compute decease
             var deceaseRegimeFee = _rate.DeceaseRegimeFee;

@@ -9,10 +9,10 @@ namespace Caltatia.Common.Models
     {
         public StatsModel(InputModel input, UrssafModel urssaf, CarpimkoModel carpimko)
         {
-            var tmpDenominator = input.NbSessionPerWeek * input.NbWorkingWeek;
+            var nbSessionPerYear = input.NbSessionPerWeek * input.NbWorkingWeek;
             // A near-zero session count or price gives 0 instead of a division by zero or an
             // infinite result.
-            NetRevenuePerSession = Math.Abs(tmpDenominator) < 0.1 ? 0 : (input.GrossProfit - urssaf.YearResult - carpimko.YearTotal) / tmpDenominator;
+            NetRevenuePerSession = Math.Abs(nbSessionPerYear) < 0.1 ? 0 : (input.GrossProfit - urssaf.YearResult - carpimko.YearTotal) / nbSessionPerYear;
             TaxRatePerSession = Math.Abs(input.RevenuePerSession) < 0.1 ? 0 : (input.RevenuePerSession - NetRevenuePerSession) / input.RevenuePerSession;
 
         }

@@ -14,29 +14,29 @@ namespace Caltatia.Common.Models
 
         public TaxModel(double revenue)
         {
-            double ceilling0 = 0;
-            double ceilling14 = 0;
-            double ceilling30 = 0;
-            double ceilling41 = 0;
+            double tax14 = 0;
+            double tax30 = 0;
+            double tax41 = 0;
+            double tax45 = 0;
             if (revenue > Ceilling0)
             {
                 // Each bracket taxes only the part of revenue inside it. Revenue of 30000 gives
                 // 17074 × 0.14 plus 3236 × 0.30, which is about 3361.
-                ceilling0 = Math.Min(revenue - Ceilling0, Ceilling14 - Ceilling0)*0.14;
+                tax14 = Math.Min(revenue - Ceilling0, Ceilling14 - Ceilling0)*0.14;
             }
             if (revenue > Ceilling14)
             {
-                ceilling14 = Math.Min(revenue - Ceilling14, Ceilling30 - Ceilling14)*0.30;
+                tax30 = Math.Min(revenue - Ceilling14, Ceilling30 - Ceilling14)*0.30;
             }
             if (revenue > Ceilling30)
             {
-                ceilling30 = Math.Min(revenue - Ceilling30, Ceilling41 - Ceilling30)*0.41;
+                tax41 = Math.Min(revenue - Ceilling30, Ceilling41 - Ceilling30)*0.41;
             }
             if (revenue > Ceilling41)
             {
-                ceilling41 = (revenue - Ceilling41)*0.45;
+                tax45 = (revenue - Ceilling41)*0.45;
             }
-            Taxes = ceilling0 + ceilling14 + ceilling30 + ceilling41;
+            Taxes = tax14 + tax30 + tax41 + tax45;
             TaxesPerMonth = Taxes / 12;
             NetRevenue = revenue - Taxes;
             NetRevenuePerMonth = NetRevenue / 12;
